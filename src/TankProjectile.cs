@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class TankProjectile : MonoBehaviour
+{
+	public float Speed;
+	public float Lifetime;
+
+	// Use this for initialization
+	void Start()
+	{
+		// The string must match DestroySelf's name; the projectile is removed Lifetime seconds
+		// after Start.
+		Invoke( "DestroySelf", Lifetime );
+	}
+	
+	void DestroySelf()
+	{
+		Destroy( gameObject );
+	}
+	
+	// Update is called once per frame
+	void Update()
+	{
+		transform.position = transform.position + transform.forward * Speed * Time.deltaTime;
+	}
+}
