@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.IO;
 using System.Collections.Generic;
-using FW;
 
 /// <summary>
 /// Only one live instance; a later copy removes only this component in Awake, not its GameObject.

@@ -289,6 +289,8 @@ public class DebugMenu : DebugMenuBase
     public static System.Collections.Hashtable debugMapPartsString = new System.Collections.Hashtable();
 
     private const int kPORT = 3753;
+    // The LAN server's address without its last octet, which the server tab types in.
+    public static string lanAddressPrefix = "http://192.168.0.";
     private static string _ipaddr = "000";
 
     private System.Collections.IEnumerator proc_server(){
@@ -298,7 +300,7 @@ public class DebugMenu : DebugMenuBase
             // Polls only with a full three-digit octet that is neither 0 nor 255; "000" at start
             // means no polling.
             if(_ipaddr.Length == 3 && addr != 0 && addr != 255){
-                WWW www = new WWW("http://192.168.0." + addr + ":"+kPORT + "/api?ping");
+                WWW www = new WWW(lanAddressPrefix + addr + ":"+kPORT + "/api?ping");
                 yield return(www);
                 // Reset after each reply, so an error reply shows DISCONNECTED.
                 _connected = false;
@@ -327,7 +329,7 @@ public class DebugMenu : DebugMenuBase
         Util.Log("RELOAD");
         
         // The counter is added as a query so that each reload uses a new URL.
-        WWW www = new WWW("http://192.168.0." + addr + ":"+kPORT + "/param.json?" + _reload_count);
+        WWW www = new WWW(lanAddressPrefix + addr + ":"+kPORT + "/param.json?" + _reload_count);
         yield return www;
         if(string.IsNullOrEmpty(www.error)){
             TbS.Dictionary<string, object> r = Json.Deserialize(www.text) as TbS.Dictionary<string, object>;
@@ -336,7 +338,7 @@ public class DebugMenu : DebugMenuBase
         }
 
         
-        string url = "http://192.168.0." + addr + ":"+kPORT + "/stageparam.csv?" + _reload_count;
+        string url = lanAddressPrefix + addr + ":"+kPORT + "/stageparam.csv?" + _reload_count;
         Profile.DebugStageParamReload(url, reload_map_parts);        
     }
 
@@ -382,7 +384,7 @@ public class DebugMenu : DebugMenuBase
         int addr = int.Parse(_ipaddr);
 
         foreach(int cbkno in cbkNoList){
-            string url = "http://192.168.0." + addr + ":" + kPORT + "/map_parts/map_parts" + cbkno + ".json?" + _reload_count;
+            string url = lanAddressPrefix + addr + ":" + kPORT + "/map_parts/map_parts" + cbkno + ".json?" + _reload_count;
             // Copied so that each callback keeps its own number.
             int cbk_no = cbkno;
             LoadStreamingAssetsFile.LoadStart(url, (json_string)=>{

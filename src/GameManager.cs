@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using adf;
-using SmartLocalization;
 
 /// <summary>
 /// GameManager

@@ -22,6 +22,9 @@ public class GameUnderButtonManager : MonoBehaviour
     {
         while (Profile.systemData == null) yield return new WaitForEndOfFrame();
 
+        SoundManager.VolumeBGM(Profile.systemData._volumeBgm ? 1f : 0f);
+        SoundManager.VolumeSE(Profile.systemData._volumeSE ? 1f : 0f);
+
         _sound_btn.spriteName = Profile.systemData._volumeBgm ? "button_sound" : "button_sound_off";
     }
 

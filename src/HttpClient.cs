@@ -232,7 +232,14 @@ public class HttpClient: GeneralHttpClient {
     } 
 
     private void update_master_in_list(List<int> master_list){
-       
+        Hashtable param = new Hashtable();
+        param["ids"] = master_list;
+        // The held completion runs once getMaster has answered and its time is stored.
+        CallAPI(GET_MASTER, param, (response) => {
+            update_last_modified_sec(Util.ToLong(response[LAST_MOD_KEY]));
+            FileManager.Write(FileName.MasterUpdatedSec, _last_modified_sec.ToString());
+            Util.CallAction(_on_comp_update_master);
+        }, null);
     }
 	
 	/// <summary>

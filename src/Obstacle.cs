@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using System;
-using Ore;
 
 public class Obstacle : OnRoadObjectBehaviour
 {

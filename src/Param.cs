@@ -1,5 +1,4 @@
 using UnityEngine;
-using GarsaLio;
 
 /// <summary>
 /// Every tunable is a private field behind a property whose setter clamps it, plus two statics

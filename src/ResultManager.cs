@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Ore;
 using adf;
 
 public class ResultManager : MonoBehaviour

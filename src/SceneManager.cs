@@ -1,6 +1,4 @@
 using UnityEngine;
-using GarsaLio;
-using GarsaLio.UI;
 
 public class SceneManager
 {

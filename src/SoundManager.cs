@@ -1,5 +1,4 @@
 using UnityEngine;
-using GarsaLio;
 
 /// <summary>
 /// サウンド管理マネージャー

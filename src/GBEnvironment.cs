@@ -1,0 +1,5 @@
+public enum GBEnvironment
+{
+    Dev,
+    Release,
+}

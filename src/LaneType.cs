@@ -1,0 +1,6 @@
+public enum LaneType
+{
+    Left = 1,
+    Center,
+    Right,
+}
