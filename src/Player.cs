@@ -283,9 +283,9 @@ public class Player : OreMonoBehaviour
         // on_finish is called only when it is not null, because the handler is added only in that
         // case.
         TweenOnFinish f = () => { on_finish(); };
-        // Removing before adding stops repeated calls from stacking finish handlers on the same
-        // tween.
-        _tween_positions[no].RemoveOnFinished (new EventDelegate(f.Invoke));
+        // Clearing before adding drops an earlier call's handler, so it cannot run when this tween
+        // ends.
+        _tween_positions[no].onFinished.Clear ();
         if (on_finish != null) {
             _tween_positions[no].SetOnFinished (f.Invoke);
         }

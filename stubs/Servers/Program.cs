@@ -173,6 +173,11 @@ public static class Program
         };
         if (received is JsonObject obj)
         {
+            // A test's way to make the server slow: "wait": seconds before answering.
+            if (obj["wait"] is JsonValue wait && wait.TryGetValue(out int waitSeconds))
+            {
+                System.Threading.Thread.Sleep(waitSeconds * 1000);
+            }
             if (obj["error"] is JsonValue err && err.TryGetValue(out int errorCode))
             {
                 res["status"]["code"] = errorCode;

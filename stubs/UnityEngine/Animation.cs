@@ -40,7 +40,7 @@ namespace UnityEngine
 
     public class AnimationCurve
     {
-        public Keyframe[] keys;
+        readonly Keyframe[] keys;
 
         public AnimationCurve(params Keyframe[] keys)
         {

@@ -139,6 +139,7 @@ namespace UnityEngine
             pendingLoads.Clear();
             Physics.Clear();
             Input.Clear();
+            GUI.Clear();
             time = 0;
             Time.realtime = 0;
             Time.deltaTime = 0;

@@ -40,6 +40,13 @@ namespace UnityEngine
             clickCaption = null;
         }
 
+        // For Engine.Reset: drops queued clicks and the last pass's texts.
+        internal static void Clear()
+        {
+            queued.Clear();
+            texts = new List<string>();
+        }
+
         internal static void Draw(string caption)
         {
             pass.Add(caption);
@@ -62,16 +69,6 @@ namespace UnityEngine
             Draw(text);
             func(id);
             return clientRect;
-        }
-
-        public static bool Button(Rect position, string text)
-        {
-            return Control(text);
-        }
-
-        public static void Label(Rect position, string text)
-        {
-            Draw(text);
         }
     }
 
@@ -207,27 +204,8 @@ namespace UnityEngine
         }
     }
 
-    public class Texture : Object
+    // Nothing is drawn here, so a texture holds nothing.
+    public class Texture2D : Object
     {
-    }
-
-    // Nothing is drawn here, so a texture keeps only its size.
-    public class Texture2D : Texture
-    {
-        public readonly int width, height;
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-        }
-
-        public void Apply()
-        {
-        }
     }
 }
