@@ -89,17 +89,17 @@ public abstract class GameTest : IDisposable
         Engine.Step(1);
     }
 
-    // Sets a private field as the inspector would.
+    // Sets a private field as the inspector would (target a Type for a static field).
     protected static void Set(object target, string field, object value)
     {
-        var type = target.GetType();
+        var type = target as Type ?? target.GetType();
         System.Reflection.FieldInfo info = null;
         for (; info == null; type = type.BaseType)
         {
             info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static
                 | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
         }
-        info.SetValue(target, value);
+        info.SetValue(target is Type ? null : target, value);
     }
 
     protected static T Find<T>(string name) where T : Component
