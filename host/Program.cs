@@ -115,7 +115,7 @@ public static class Program
         }
         foreach (var sprite in UnityEngine.Object.FindObjectsOfType<UISprite>().Where(s => s.gameObject.activeInHierarchy))
         {
-            Console.WriteLine(sprite.name + ": " + sprite.spriteName);
+            Console.WriteLine(sprite.name + ": " + sprite.spriteName + (sprite.fillAmount < 1f ? FormattableString.Invariant($" (fill {sprite.fillAmount:F2})") : ""));
         }
         if (GUI.texts.Count > 0) Console.WriteLine("gui: " + string.Join(" | ", GUI.texts));
         if (Player.instance != null)
