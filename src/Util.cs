@@ -74,11 +74,6 @@ public static class Util
 
     public static float ToFloat(object obj)
     {
-        if (obj is string)
-        {
-            float f;
-            return float.TryParse((string)obj, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f;
-        }
         return (float)ToDecimal(obj);
     }
 

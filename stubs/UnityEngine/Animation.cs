@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Animation, AnimationClip, AnimationCurve and Keyframe.
+// Stand-in for the Unity engine (UnityEngine): Animation, AnimationClip and AnimationCurve.
 namespace UnityEngine
 {
     public class AnimationClip : Object
@@ -26,47 +26,12 @@ namespace UnityEngine
         }
     }
 
-    public struct Keyframe
-    {
-        public float time;
-        public float value;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-        }
-    }
-
     public class AnimationCurve
     {
-        readonly Keyframe[] keys;
-
-        public AnimationCurve(params Keyframe[] keys)
-        {
-            this.keys = keys ?? new Keyframe[0];
-        }
-
-        // Linear between keys; with no keys t itself in 0..1.
+        // No keys are ever given here: the curve is linear, t itself in 0..1.
         public float Evaluate(float time)
         {
-            if (keys.Length == 0)
-            {
-                return Mathf.Clamp01(time);
-            }
-            if (time <= keys[0].time)
-            {
-                return keys[0].value;
-            }
-            for (int i = 1; i < keys.Length; i++)
-            {
-                if (time < keys[i].time)
-                {
-                    Keyframe a = keys[i - 1], b = keys[i];
-                    return a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
-                }
-            }
-            return keys[keys.Length - 1].value;
+            return Mathf.Clamp01(time);
         }
     }
 }

@@ -36,7 +36,6 @@ namespace UnityEngine
         Vector3[] positions = new Vector3[2];
 
         public float startWidth { get; private set; } = 1f;
-        public float endWidth { get; private set; } = 1f;
 
         public void SetPosition(int index, Vector3 position)
         {
@@ -55,7 +54,6 @@ namespace UnityEngine
         public void SetWidth(float start, float end)
         {
             startWidth = start;
-            endWidth = end;
         }
     }
 

@@ -32,11 +32,6 @@ public abstract class UITweener : MonoBehaviour
         EventDelegate.Set(onFinished, callback);
     }
 
-    public void RemoveOnFinished(EventDelegate del)
-    {
-        onFinished.Remove(del);
-    }
-
     protected void Restart(float newDuration)
     {
         duration = newDuration;

@@ -9,11 +9,6 @@ namespace adf
     {
         private static readonly Dictionary<string, long> _boards = new Dictionary<string, long>();
 
-        public static IReadOnlyDictionary<string, long> boards
-        {
-            get { return _boards; }
-        }
-
         public static void Login(Action<bool> callback)
         {
             Debug.Log("Ranking: login (local stand-in)");

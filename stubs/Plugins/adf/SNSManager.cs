@@ -1,4 +1,4 @@
-// Stand-in for the adf share service (the device's share sheet): logs the text and URL and keeps the last ones.
+// Stand-in for the adf share service (the device's share sheet): logs the text and URL and keeps the last text.
 using UnityEngine;
 
 namespace adf
@@ -6,12 +6,10 @@ namespace adf
     public static class SNSManager
     {
         public static string lastText;
-        public static string lastUrl;
 
         public static void CaptureShare(string text, string url)
         {
             lastText = text;
-            lastUrl = url;
             Debug.Log("Share: " + text + " " + url);
         }
     }
