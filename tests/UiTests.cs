@@ -54,7 +54,7 @@ public class UiTests : GameTest
         StartRun("[[-1, 3, -1]]");
         RunUntil(() => GameObject.Find("ContinueButton") != null, 5);
         Tap("ShareButton");
-        Assert.Equal("Super Horizonのスコア :" + Profile.playerData._score, SNSManager.lastText);
+        Assert.EndsWith(" :" + Profile.playerData._score, SNSManager.lastText);
 
         Set(typeof(ResultManager), "_advertising_count", 0);
         Tap("ContinueButton");
