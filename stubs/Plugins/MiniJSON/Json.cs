@@ -88,12 +88,6 @@ namespace MiniJSON
                 case double d:
                     w.WriteNumberValue(d);
                     break;
-                case decimal m:
-                    w.WriteNumberValue(m);
-                    break;
-                case ulong u:
-                    w.WriteNumberValue(u);
-                    break;
                 case sbyte _: case byte _: case short _: case ushort _: case int _: case uint _: case long _:
                     w.WriteNumberValue(Convert.ToInt64(value, CultureInfo.InvariantCulture));
                     break;
