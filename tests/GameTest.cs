@@ -71,7 +71,7 @@ public abstract class GameTest : IDisposable
         for (int i = 0; i < seconds * 60 && !done(); i++)
         {
             Engine.Step(1);
-            if (slow) Thread.Sleep(2);
+            if (slow) Thread.Sleep(10);
         }
         Assert.True(done(), "timed out");
     }
