@@ -120,7 +120,11 @@ public class App : MonoBehaviour
 		foreach (string s in opt)
 		{
 			Util.Log( s );
-			(( System.Action<string[]>  )ht[ opt[0] ]).Invoke( opt );
+		}
+		// Once a line; a line whose first field has no handler is skipped.
+		System.Action<string[]> handler = ( System.Action<string[]> )ht[ opt[0] ];
+		if( handler != null ){
+			handler.Invoke( opt );
 		}
 	}
 	

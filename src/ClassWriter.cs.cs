@@ -22,7 +22,7 @@ public class ClassWriter{
 		// フォーマッタ
 		BinaryFormatter bf = new BinaryFormatter();
 		// ファイルストリーム
-		FileStream fs = new FileStream(base_path+filename, FileMode.Create );
+		using FileStream fs = new FileStream(base_path+filename, FileMode.Create );
 		Hashtable att = new Hashtable();
 		
 		// クラスのすべての要素を取り出す
@@ -47,7 +47,7 @@ public class ClassWriter{
 		
 		//ファイルストリームで読み込み
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream fs = new FileStream(base_path+filename, FileMode.Open ) ;
+		using FileStream fs = new FileStream(base_path+filename, FileMode.Open ) ;
 		att = (Hashtable) bf.Deserialize( fs ) ; 
 		fs.Close();
 		

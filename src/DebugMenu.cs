@@ -308,12 +308,11 @@ public class DebugMenu : DebugMenuBase
                     Util.Log(www.text);
                     TbS.Dictionary<string, object> r = Json.Deserialize(www.text) as TbS.Dictionary<string, object>;
                     Util.Log(r);
-                    // A reply that is not a JSON object gives r as null and throws here, which
-                    // stops the coroutine.
-                    if((string)r["result"] == "ok"){
+                    // A reply that is not a JSON object, or has no result, leaves it disconnected.
+                    if(r != null && r.ContainsKey("result") && "ok".Equals(r["result"])){
                         _connected = true;
                     }
-                    if(r.ContainsKey("reload")){
+                    if(r != null && r.ContainsKey("reload")){
                         // Waits for the reload before the next ping.
                         yield return StartCoroutine(reload_param(addr));
                     }

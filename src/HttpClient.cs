@@ -166,6 +166,7 @@ public class HttpClient: GeneralHttpClient {
         if (_request_status == RequestStatus.Error) {
      
 			// WWWでのエラー発生時
+            www.Dispose();
             display_error_and_retry(request);
             yield break;
         }

@@ -21,7 +21,7 @@ public class LoadStreamingAssetsFile : MonoBehaviour {
 		string file_path = file_name;
 		
 		//ファイル名がフルパスでなければパスを結合
-		if( !file_name.Contains("http://")){
+		if( !file_name.Contains("://")){
 			file_path = Application.streamingAssetsPath + "/" + file_name;
 		}
 		

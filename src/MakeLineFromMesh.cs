@@ -25,7 +25,9 @@ public class MakeLineFromMesh : MonoBehaviour
             var smr = this.GetComponent<SkinnedMeshRenderer>();
             if (smr != null && smr.sharedMesh != null)
             {
-                mesh = smr.sharedMesh;
+                // A copy, so other users of the shared mesh asset keep their triangles.
+                mesh = Instantiate(smr.sharedMesh);
+                smr.sharedMesh = mesh;
             }
             else {
                 return;

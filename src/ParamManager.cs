@@ -101,6 +101,9 @@ public class ParamManager : MonoBehaviour {
     public static void ApplyParams( Dictionary<string,object> obj ){
         Util.Log("Apply Params");
         Util.Log(obj);
+        if( obj == null ){
+            return;
+        }
         foreach( var item in obj ){
             Util.Log(item);
             var info = typeof(Param).GetProperty(item.Key);

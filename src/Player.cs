@@ -86,7 +86,7 @@ public class Player : OreMonoBehaviour
 
     void OnDestroy()
     {
-        if (_instance != null) {
+        if (_instance == this) {
             _instance = null;
         }
     }
@@ -213,7 +213,7 @@ public class Player : OreMonoBehaviour
             endPos.x = -6.0f;
             endPos.y = POSTION_Y;
             set_tween_postion (0, transform.localPosition, endPos, 0.5f, 0f);
-            set_tween_postion (1, transform.localPosition, Vector3.zero, 0.5f, 0f);
+            set_tween_postion (1, _up_down_object.transform.localPosition, Vector3.zero, 0.5f, 0f);
         }
     }
 

@@ -164,8 +164,7 @@ public class TimeManager {
 
         DateTime time = new DateTime(now.Ticks + unixTime * 10000000);
 
-        // Only whole hours of the offset are added, so a zone like +5:30 is off by 30 minutes.
-        time = time.AddHours(get_local_offset(time).Hours);
+        time = time.Add(get_local_offset(time));
 
         return time;
     }
@@ -174,7 +173,7 @@ public class TimeManager {
              
         DateTime time = new DateTime(UNIX_EPOCH.Ticks + unixTime * 10000000);
 
-        time = time.AddHours(get_local_offset(time).Hours);
+        time = time.Add(get_local_offset(time));
         
         return time;
     }
@@ -198,9 +197,9 @@ public class TimeManager {
             return GBLocalize.Get("HOURS", "" + time / 3600);
         }
 
-        // Rounds up in effect: 59 seconds shows 1 minute, 120 seconds shows 3, and zero or small
-        // negative values show 1.
-        long mm_remain = time / 60 + 1; //1分未満の時は1分表示に
+        // Rounds up: 59 seconds shows 1 minute, 120 seconds shows 2, and zero or small negative
+        // values show 1.
+        long mm_remain = (time - 1) / 60 + 1; //1分未満の時は1分表示に
 		return  GBLocalize.Get("MINUTE", "" + mm_remain);
 
 

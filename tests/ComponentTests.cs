@@ -48,6 +48,15 @@ public class ComponentTests : GameTest
         maker.SetLineColor(Color.white);
         go.GetComponent<Renderer>().GetPropertyBlock(block);
         Assert.Equal(Color.white, block.GetColor("_Color"));
+
+        // A skinned renderer turns its own copy into lines; the shared mesh asset keeps its triangles.
+        var skinned = new GameObject("Skinned").AddComponent<SkinnedMeshRenderer>();
+        skinned.sharedMesh = new Mesh { triangles = new[] { 0, 1, 2 } };
+        var shared = skinned.sharedMesh;
+        skinned.gameObject.AddComponent<MakeLineFromMesh>();
+        Engine.Step(1);
+        Assert.Equal(MeshTopology.Lines, skinned.sharedMesh.GetTopology(0));
+        Assert.Equal(MeshTopology.Triangles, shared.GetTopology(0));
     }
 
     [Fact]

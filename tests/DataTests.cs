@@ -44,7 +44,7 @@ public class DataTests : GameTest
         Assert.Equal("2 hours", TimeManager.GetNumberOfDateString(7200));
         Assert.Equal("1 min", TimeManager.GetNumberOfDateString(59));
         Localization.language = App.JP;
-        Assert.Equal("3分", TimeManager.GetNumberOfDateString(120));
+        Assert.Equal("2分", TimeManager.GetNumberOfDateString(120));
     }
 
     [Fact]

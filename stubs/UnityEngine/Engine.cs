@@ -339,6 +339,10 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
+            if (original is Mesh mesh)
+            {
+                return mesh.Copy();
+            }
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
             Transform root = src?.transform.root;
             string path = root?.gameObject.prefabPath;

@@ -103,6 +103,17 @@ namespace UnityEngine
             set { SetIndices(value, MeshTopology.Triangles, 0); }
         }
 
+        // A separate mesh with the same vertices and submeshes (what instantiating a mesh asset gives).
+        internal Mesh Copy()
+        {
+            var copy = new Mesh { name = name, vertices = (Vector3[])vertices.Clone() };
+            for (int i = 0; i < indices.Count; i++)
+            {
+                copy.SetIndices(indices[i], topologies[i], i);
+            }
+            return copy;
+        }
+
         public MeshTopology GetTopology(int submesh)
         {
             return topologies[submesh];
