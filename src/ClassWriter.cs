@@ -28,7 +28,7 @@ public class ClassWriter{
 		// クラスのすべての要素を取り出す
 		FieldInfo[] field = obj.GetType().GetFields();
 		for(int i=0;i<field.Length ; i++){
-			att.Add( ((System.Object)field[i]).ToString() , field[i].GetValue(obj) );
+			att.Add( field[i].ToString() , field[i].GetValue(obj) );
 		}
 		//バイナリ化し書き込み
 		bf.Serialize( fs , att );
@@ -56,8 +56,8 @@ public class ClassWriter{
 
 		// フィールド一致があった場合だけ値セット
 		for(int i=0;i<field.Length ; i++){
-			if( att.ContainsKey( ((System.Object)field[i]).ToString() )){
-				field[i].SetValue( obj , att[((System.Object)field[i]).ToString()] );
+			if( att.ContainsKey( field[i].ToString() )){
+				field[i].SetValue( obj , att[field[i].ToString()] );
 			}
 		}
 		return obj;

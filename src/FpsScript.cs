@@ -30,7 +30,7 @@ public class FpsScript : MonoBehaviour {
 		float deltaTime = now - oldTime;
 		
 		if (deltaTime >= INTERVAL) {
-			frameRate = (float)frame / deltaTime;
+			frameRate = frame / deltaTime;
 			
 			GetComponent<GUIText>().text = "FPS:" + ((int)frameRate).ToString ();
 			

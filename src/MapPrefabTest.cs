@@ -27,7 +27,7 @@ public class MapPrefabTest : MonoBehaviour {
 
 	private void instantiate_prefab() {
 		// Cycles through the list by modulo; an empty list throws DivideByZeroException.
-		GameObject go = (GameObject)Instantiate( _prefab_list[ _index % _prefab_list.Length ] );
+		GameObject go = Instantiate( _prefab_list[ _index % _prefab_list.Length ] );
 		go.transform.parent = transform;
 		go.isStatic = true;
 

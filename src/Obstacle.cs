@@ -57,7 +57,7 @@ public class Obstacle : OnRoadObjectBehaviour
         parentObject.transform.parent = parent;
         obs.init(cell_type, road_pos, set_no, lane);
 
-        GameObject gameObject = (GameObject)GameObject.Instantiate(GroundObject.instance.roadObject[(int)cell_type]);
+        GameObject gameObject = GameObject.Instantiate(GroundObject.instance.roadObject[(int)cell_type]);
         // Particle renderers get order 1 so they draw over the obstacle mesh within the same
         // sorting layer.
         foreach (Renderer child in gameObject.GetComponentsInChildren<Renderer>()) {
@@ -103,7 +103,7 @@ public class Obstacle : OnRoadObjectBehaviour
     {
         // Scrolls toward the player at ground speed using the Playing clock, so it freezes when
         // that clock is paused.
-        roadPos -= (float)(ground.speedPerSecond * AppTime.deltaTime[(int)AppTime.Type.Playing]);
+        roadPos -= ground.speedPerSecond * AppTime.deltaTime[(int)AppTime.Type.Playing];
         // Within 60 units, a flagged obstacle moves an extra carRunSpeed per frame, not per
         // second, so its speed depends on frame rate.
         if (IS_OBSTACLE_SPEED[(int)_cell_type] && roadPos < 60.0f) {

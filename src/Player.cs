@@ -99,7 +99,7 @@ public class Player : OreMonoBehaviour
         while (Profile.playerData == null) {
             yield return new WaitForFixedUpdate();
         }
-        _model_obj = (GameObject)Util.InstantiateGameObject("Models/Characters/Ply_charaB_" + Profile.playerData.fileModelNo);
+        _model_obj = Util.InstantiateGameObject("Models/Characters/Ply_charaB_" + Profile.playerData.fileModelNo);
         _model_obj.transform.parent = _up_down_object.transform;
         _model_obj.transform.localPosition = Vector3.zero;
         _model_obj.transform.localRotation = Quaternion.Euler (new Vector3 (0f, 180f, 0f));
@@ -330,7 +330,7 @@ public class Player : OreMonoBehaviour
             // The collider is disabled so no more collision callbacks arrive after the crash.
             BoxCollider boxCollider = GetComponentInChildren<CheckCollider> ().GetComponent<BoxCollider> ();
             boxCollider.enabled = false;
-            GameObject particle = (GameObject) GameObject.Instantiate (GroundObject.instance.obstacleHitParticle);
+            GameObject particle = GameObject.Instantiate (GroundObject.instance.obstacleHitParticle);
             particle.transform.localPosition = collision.contacts [0].point;
         }
     }

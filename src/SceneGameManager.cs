@@ -19,7 +19,7 @@ public class SceneGameManager : SceneManager
         // With the pollution overlay, PollutionCount loads the scene after its countdown instead
         // of loading it here.
         if (_is_pollution_draw) {
-            GameObject clone = (GameObject)GameObject.Instantiate (Resources.Load<GameObject> ("Prefabs/Game/GameScenePollutionLabel"));
+            GameObject clone = GameObject.Instantiate (Resources.Load<GameObject> ("Prefabs/Game/GameScenePollutionLabel"));
             clone.transform.SetParent (__fade_texture.transform, false);
             clone.AddComponent<PollutionCount> ();
         } else {

@@ -42,7 +42,7 @@ public class Trash : OnRoadObjectBehaviour {
 
         trash.init(type, road_pos, trash_set_no, trash_lane);
 
-        GameObject model_go = (GameObject)GameObject.Instantiate(GroundObject.instance.roadObject[(int)type]);
+        GameObject model_go = GameObject.Instantiate(GroundObject.instance.roadObject[(int)type]);
         model_go.GetComponentInChildren<Renderer>().sortingLayerName = "Trash";
         model_go.transform.parent = go.transform;
         model_go.transform.localScale = new Vector3(3, 3, 3);
@@ -136,7 +136,7 @@ public class Trash : OnRoadObjectBehaviour {
     }
 
     private void create_trail() {
-        GameObject go = (GameObject)GameObject.Instantiate(GroundObject.instance.trailItemObject);
+        GameObject go = GameObject.Instantiate(GroundObject.instance.trailItemObject);
         go.transform.parent = transform;
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.identity;
