@@ -226,8 +226,7 @@ public class GameManager : CommonBaseManager
     {
         if (_instance == null) return false;
 
-        var ret = _instance.gameObject.GetComponent("StateGameEvent" + name) != null;
-        return ret;
+        return _instance.gameObject.GetComponent("StateGameEvent" + name) != null;
     }
 
     public static void StopEvent(string name)
@@ -441,6 +440,6 @@ public class GameManager : CommonBaseManager
             RankingManager.ReportScore(id, Profile.playerData._hiScore, null);
         }
 
-        ClassWriter.SaveFile(Profile.playerData, "PlayerData");
+        ClassWriter.SaveFile(Profile.playerData, FileName.playerData);
     }
 }

@@ -34,14 +34,8 @@ public class MakeLineFromMesh : MonoBehaviour
             }
         }
 
-        MeshTopology mt = mesh.GetTopology(0);
-
-
         triangles = mesh.triangles;
         mesh.SetIndices(MakeIndices(), MeshTopology.Lines, 0);
-
-        mt = mesh.GetTopology(0);
-
     }
 
     void Update()

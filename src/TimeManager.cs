@@ -101,9 +101,7 @@ public class TimeManager {
         int second = System.Convert.ToInt32(convert_some_times[second_index]);
         
         // The parsed time is taken as UTC; any zone token is ignored.
-        System.DateTime dt1 = new System.DateTime(year, month, day, hour, minute, second, DateTimeKind.Utc);
-
-        return dt1;
+        return new System.DateTime(year, month, day, hour, minute, second, DateTimeKind.Utc);
     }
 
     /// <summary>
@@ -162,7 +160,7 @@ public class TimeManager {
 
         DateTime now = new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Local);
 
-        DateTime time = new DateTime(now.Ticks + unixTime * 10000000);
+        DateTime time = new DateTime(now.Ticks + unixTime * TimeSpan.TicksPerSecond);
 
         time = time.Add(get_local_offset(time));
 
@@ -171,7 +169,7 @@ public class TimeManager {
     
     public static DateTime GetDateTimeFromeUnixTime(long unixTime){
              
-        DateTime time = new DateTime(UNIX_EPOCH.Ticks + unixTime * 10000000);
+        DateTime time = new DateTime(UNIX_EPOCH.Ticks + unixTime * TimeSpan.TicksPerSecond);
 
         time = time.Add(get_local_offset(time));
         

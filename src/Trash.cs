@@ -87,8 +87,8 @@ public class Trash : OnRoadObjectBehaviour {
     }
 
     private void act_on_ground() {
-        // Road position shrinks each frame by speed times AppTime.deltaTime[3].
-        roadPos -= ground.speedPerSecond * AppTime.deltaTime[3];
+        // Road position shrinks each frame by speed times the Playing clock's frame time.
+        roadPos -= ground.speedPerSecond * AppTime.deltaTime[(int)AppTime.Type.Playing];
         transform.localPosition = calc_position();
 
         if (_is_throw == false) {
@@ -105,7 +105,7 @@ public class Trash : OnRoadObjectBehaviour {
         transform.localPosition = _throw_start_pos + (Player.instance.transform.localPosition + new Vector3(0.0f, 0.0f, -1.0f) - _throw_start_pos) * _move_point + new Vector3(0.0f, -0.7f * Util.Math.Parabola(_move_point > 1 ? 1 : _move_point), 0.0f);
 
         // At 4.0 per second the flight takes about 0.25 s.
-        _move_point += 4.0f * AppTime.deltaTime[3]; // 値が大きいほど投げる時間が少なくなる
+        _move_point += 4.0f * AppTime.deltaTime[(int)AppTime.Type.Playing]; // 値が大きいほど投げる時間が少なくなる
         // The item is granted once, because the object is destroyed in the same step.
         if (_move_point > 1) {   // この値になったら終了
             if (_map_cell_type == MapCellType.Set_KiraKira) {

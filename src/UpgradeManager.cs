@@ -75,7 +75,7 @@ public class UpgradeManager : MonoBehaviour {
 		// The price is taken before the increment, so the current level's entry is charged.
 		Profile.playerData._hp -= UPGRADE_HP[ Profile.playerData._modelNo ];
 		Profile.playerData._modelNo++;
-		ClassWriter.SaveFile( Profile.playerData, "PlayerData" );
+		ClassWriter.SaveFile( Profile.playerData, FileName.playerData );
 		_effect.SetActive( true );
 		
 		OnClickClose();
