@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 using MiniJSON;
 using Reflection = System.Reflection;
-using TbS = System.Collections.Generic;
+using System.Collections.Generic;
 
 /// <summary>
 /// On-screen debug window: one tab changes Param properties, another sets the last octet of a LAN
@@ -261,20 +261,20 @@ public class DebugMenu : DebugMenuBase
 	private void make_params(){
 		// Each public Param property gets a row; the optional static fields _<Name>Desc and
 		// _<Name>Inc give its label and step.
-		Reflection.PropertyInfo[] E = typeof(Param).GetProperties();		
-		_props = new Props[E.Length];
+		Reflection.PropertyInfo[] properties = typeof(Param).GetProperties();		
+		_props = new Props[properties.Length];
 
-		for(int i = 0; i < E.Length; i++){
-			string name = E[i].Name;
+		for(int i = 0; i < properties.Length; i++){
+			string name = properties[i].Name;
 
-			_props[i] = new Props(name, E[i]);
+			_props[i] = new Props(name, properties[i]);
 
 			Reflection.FieldInfo fin = typeof(Param).GetField("_"+name+"Desc");
 			if(fin != null){
 				_props[i].desc = (string)fin.GetValue(typeof(Param));
 			}
 			
-			_props[i].valueType = E[i].PropertyType;
+			_props[i].valueType = properties[i].PropertyType;
 
 			Reflection.FieldInfo incf = typeof(Param).GetField("_"+name+"Inc");
 			Util.Log(incf);
@@ -306,7 +306,7 @@ public class DebugMenu : DebugMenuBase
                 _connected = false;
                 if(string.IsNullOrEmpty(www.error) ){
                     Util.Log(www.text);
-                    TbS.Dictionary<string, object> r = Json.Deserialize(www.text) as TbS.Dictionary<string, object>;
+                    Dictionary<string, object> r = Json.Deserialize(www.text) as Dictionary<string, object>;
                     Util.Log(r);
                     // A reply that is not a JSON object, or has no result, leaves it disconnected.
                     if(r != null && r.ContainsKey("result") && "ok".Equals(r["result"])){
@@ -331,7 +331,7 @@ public class DebugMenu : DebugMenuBase
         WWW www = new WWW(lanAddressPrefix + addr + ":"+kPORT + "/param.json?" + _reload_count);
         yield return www;
         if(string.IsNullOrEmpty(www.error)){
-            TbS.Dictionary<string, object> r = Json.Deserialize(www.text) as TbS.Dictionary<string, object>;
+            Dictionary<string, object> r = Json.Deserialize(www.text) as Dictionary<string, object>;
             Util.Log(r);
             ParamManager.ApplyParams(r);
         }
@@ -344,51 +344,51 @@ public class DebugMenu : DebugMenuBase
 
     private void reload_map_parts(){
         // マップパーツの読み直し
-        TbS.List<int> cbkNoList = new TbS.List<int>();
+        List<int> partsNoList = new List<int>();
         // リロードするNo決定
         foreach(StageData stageData in Profile.playerData.stageDatas){
             // The three nested loops collect the distinct Max, Mid and Min part numbers over all
             // stages in the order first seen.
             for(int i=0; i<StageDataBase.MAP_PARTS_ALL; i++){
                 bool hitflag = false;
-                foreach(int cbkno in cbkNoList){
-                    if(cbkno == stageData.master.mapPartsPollutionMaxNo[i]){
+                foreach(int partsNo in partsNoList){
+                    if(partsNo == stageData.master.mapPartsPollutionMaxNo[i]){
                         hitflag = true;
                         break;
                     }
                 }
-                if(!hitflag)cbkNoList.Add(stageData.master.mapPartsPollutionMaxNo[i]);
+                if(!hitflag)partsNoList.Add(stageData.master.mapPartsPollutionMaxNo[i]);
 
                 hitflag = false;
-                foreach(int cbkno in cbkNoList){
-                    if(cbkno == stageData.master.mapPartsPollutionMidNo[i]){
+                foreach(int partsNo in partsNoList){
+                    if(partsNo == stageData.master.mapPartsPollutionMidNo[i]){
                         hitflag = true;
                         break;
                     }
                 }
-                if(!hitflag)cbkNoList.Add(stageData.master.mapPartsPollutionMidNo[i]);
+                if(!hitflag)partsNoList.Add(stageData.master.mapPartsPollutionMidNo[i]);
                 
 
                 hitflag = false;
-                foreach(int cbkno in cbkNoList){
-                    if(cbkno == stageData.master.mapPartsPollutionMinNo[i]){
+                foreach(int partsNo in partsNoList){
+                    if(partsNo == stageData.master.mapPartsPollutionMinNo[i]){
                         hitflag = true;
                         break;
                     }
                 }
-                if(!hitflag)cbkNoList.Add(stageData.master.mapPartsPollutionMinNo[i]);
+                if(!hitflag)partsNoList.Add(stageData.master.mapPartsPollutionMinNo[i]);
 
             }
         }
         int addr = int.Parse(_ipaddr);
 
-        foreach(int cbkno in cbkNoList){
-            string url = lanAddressPrefix + addr + ":" + kPORT + "/map_parts/map_parts" + cbkno + ".json?" + _reload_count;
+        foreach(int partsNo in partsNoList){
+            string url = lanAddressPrefix + addr + ":" + kPORT + "/map_parts/map_parts" + partsNo + ".json?" + _reload_count;
             // Copied so that each callback keeps its own number.
-            int cbk_no = cbkno;
+            int parts_no = partsNo;
             LoadStreamingAssetsFile.LoadStart(url, (json_string)=>{
-                debugMapPartsString[cbk_no.ToString()] = json_string;
-                Debug.Log(cbk_no.ToString() + " " + json_string);
+                debugMapPartsString[parts_no.ToString()] = json_string;
+                Debug.Log(parts_no.ToString() + " " + json_string);
             });
         }
 

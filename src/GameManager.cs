@@ -19,7 +19,7 @@ public class GameManager : CommonBaseManager
     }
 
 
-#region inifector
+#region inspector
 
     // カメラ操作コントローラ
     [SerializeField] CameraController _camera_controller = null;

@@ -27,9 +27,9 @@ public class LoadStreamingAssetsFile : MonoBehaviour {
 		
 		//"://"を含む文字列はAndroid用パスの為、WWWにデータを渡す
 		if( file_path.Contains("://") ){
-			GameObject alsa = new GameObject("LoadStreamingAssetsFile");
-			LoadStreamingAssetsFile Loader = alsa.AddComponent<LoadStreamingAssetsFile>();
-			Loader.init( file_path , callback );
+			GameObject go = new GameObject("LoadStreamingAssetsFile");
+			LoadStreamingAssetsFile loader = go.AddComponent<LoadStreamingAssetsFile>();
+			loader.init( file_path , callback );
 			
 		//iOSのローカルから文字情報を読み込む
 		}else{

@@ -57,10 +57,10 @@ public class Obstacle : OnRoadObjectBehaviour
         parentObject.transform.parent = parent;
         obs.init(cell_type, road_pos, set_no, lane);
 
-        GameObject gameObject = GameObject.Instantiate(GroundObject.instance.roadObject[(int)cell_type]);
+        GameObject modelObject = GameObject.Instantiate(GroundObject.instance.roadObject[(int)cell_type]);
         // Particle renderers get order 1 so they draw over the obstacle mesh within the same
         // sorting layer.
-        foreach (Renderer child in gameObject.GetComponentsInChildren<Renderer>()) {
+        foreach (Renderer child in modelObject.GetComponentsInChildren<Renderer>()) {
             child.sortingLayerName = "Obstacle";
             if (child.GetComponent<ParticleSystem>() != null) {
                 child.sortingOrder = 1;
@@ -69,9 +69,9 @@ public class Obstacle : OnRoadObjectBehaviour
             }
         }
 
-        gameObject.transform.parent = parentObject.transform;
-        gameObject.transform.localScale = new Vector3(OBSTACLE_SCALE[(int)cell_type], OBSTACLE_SCALE[(int)cell_type], OBSTACLE_SCALE[(int)cell_type]);
-        gameObject.transform.localPosition = Vector3.zero;
+        modelObject.transform.parent = parentObject.transform;
+        modelObject.transform.localScale = new Vector3(OBSTACLE_SCALE[(int)cell_type], OBSTACLE_SCALE[(int)cell_type], OBSTACLE_SCALE[(int)cell_type]);
+        modelObject.transform.localPosition = Vector3.zero;
         return obs;
     }
 

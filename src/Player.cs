@@ -67,7 +67,7 @@ public class Player : OreMonoBehaviour
             _instance = this;
         }
 
-        StartCoroutine(road_model());
+        StartCoroutine(load_model());
         reset();
     }
 
@@ -94,7 +94,7 @@ public class Player : OreMonoBehaviour
     /// <summary>
     /// Waits until player data exists because the model file number comes from it.
     /// </summary>
-    IEnumerator road_model()
+    IEnumerator load_model()
     {
         while (Profile.playerData == null) {
             yield return new WaitForFixedUpdate();
@@ -116,7 +116,7 @@ public class Player : OreMonoBehaviour
         if (gameObject.activeSelf) {
             // Skipped while inactive, since coroutines cannot start on an inactive object.
             Destroy (_model_obj);
-            StartCoroutine (road_model ());
+            StartCoroutine (load_model ());
         }
     }
 
@@ -321,8 +321,8 @@ public class Player : OreMonoBehaviour
 
         // A head-on hit has a normal pointing back along -z; that, or a falling building, ends the
         // run.
-        bool b = collision.transform.parent.name.StartsWith("obstacle") && collision.contacts[0].normal.z < -0.9f;
-        if (b || (collision.transform.tag == "FallDownBuilding" && !_ignore_falldown)) {
+        bool is_head_on = collision.transform.parent.name.StartsWith("obstacle") && collision.contacts[0].normal.z < -0.9f;
+        if (is_head_on || (collision.transform.tag == "FallDownBuilding" && !_ignore_falldown)) {
             Util.CallAction(onGameOver);
             GameManager.isGameOver = GameManager.GameOverType.Collision;
             SoundManager.PlaySE("se_Clash");

@@ -15,11 +15,11 @@ public class TimeManager {
     public static long unixTime{
         get{
         
-            return convert_data_to_unix(dataTime);            
+            return convert_date_to_unix(dateTime);            
         }       
     }
 
-    public static DateTime dataTime{
+    public static DateTime dateTime{
         get{
             // Local time moved by the server offset; for example, a client 30 seconds behind gives
             // _delta_time = 30.
@@ -53,23 +53,23 @@ public class TimeManager {
 			return;
 		}
 		
-		long client_time = convert_data_to_unix(DateTime.Now);
+		long client_time = convert_date_to_unix(DateTime.Now);
 		
         // A server time of 1000 and a client time of 970 give an offset of 30.
         _delta_time = server_time - client_time;
 	
     }
 
-    private static long convert_data_to_unix(DateTime data_time){
+    private static long convert_date_to_unix(DateTime date_time){
 
         // ToUniversalTime treats an Unspecified kind as local time.
-        data_time = data_time.ToUniversalTime();
+        date_time = date_time.ToUniversalTime();
 
-        return (long)data_time.Subtract(UNIX_EPOCH).TotalSeconds;         
+        return (long)date_time.Subtract(UNIX_EPOCH).TotalSeconds;         
     }
 
     public static long GetUnixTimeFromString(string date_time){
-        return convert_data_to_unix(ConvertStrToDateTime(date_time));
+        return convert_date_to_unix(ConvertStrToDateTime(date_time));
     }
 
     /// <summary>
@@ -158,9 +158,9 @@ public class TimeManager {
 
     public static DateTime GetCurrentDate(){
 
-        DateTime now = new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Local);
+        DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Local);
 
-        DateTime time = new DateTime(now.Ticks + unixTime * TimeSpan.TicksPerSecond);
+        DateTime time = new DateTime(epoch.Ticks + unixTime * TimeSpan.TicksPerSecond);
 
         time = time.Add(get_local_offset(time));
 
