@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Every tunable is a private field behind a property whose setter clamps it, plus two statics
-/// named after the field: a Desc label and an Inc step, which the debug menu presumably uses for
+/// named after the field: a Desc label and an Inc step, which the debug menu uses for
 /// display and nudging.
 /// </summary>
 [System.Serializable]

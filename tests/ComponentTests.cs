@@ -4,7 +4,7 @@ using PigeonCoopToolkit.Effects.Trails;
 using UnityEngine;
 using Xunit;
 
-// Jobs 21 and 22: the small components and the tank scripts, each run as a scene would run it.
+// The small components and the tank scripts, each run as a scene would run it.
 public class ComponentTests : GameTest
 {
     [Fact]

@@ -5,7 +5,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15-19: device token, time, saves, stage rows, sound and time scale; Profile's reload.
+// Device token, time, saves, stage rows, sound and time scale; Profile's reload.
 public class DataTests : GameTest
 {
     [Fact]

@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11 (server tab) and 14: the debug menu's reload and the API client, against the server stand-ins.
+// The debug menu's reload and the API client, against the server stand-ins.
 public class NetTests : GameTest
 {
     static void StartServer(int port, params string[] args)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-5 and 13: start-up, the run, the player's moves, obstacles, trash and game events.
+// Start-up, the run, the player's moves, obstacles, trash and game events.
 public class RunTests : GameTest
 {
     // Map part 1: one row, then empty rows so that its repeats come far apart.

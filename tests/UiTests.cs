@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// Jobs 6-12 and 20: the buttons and panels around the run, the story and the debug menu's param tab.
+// The buttons and panels around the run, the story and the debug menu's param tab.
 public class UiTests : GameTest
 {
     static GameManager Manager()
